@@ -291,7 +291,7 @@ public class GhostMove : MonoBehaviour {
 			GetComponent<BoxCollider> ().enabled = false;
 			// bFinish decides both the celebration effect and whether the fail animation plays
 			// later.
-			if (ghostColor == finishObj.GetComponent<FinishObj> ().finishColor) {
+			if ((int)ghostColor == (int)finishObj.GetComponent<FinishObj> ().finishColor) {
 				bFinish = true;
 			} else {
 				bFinish = false;
