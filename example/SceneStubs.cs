@@ -3,6 +3,5 @@ namespace Example
     public static partial class Scenes
     {
         static void BuildMain() { }
-        static void BuildGame() { }
     }
 }

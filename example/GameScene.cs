@@ -1,0 +1,7 @@
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void BuildGame() { }
+    }
+}
