@@ -1,7 +1,0 @@
-namespace Example
-{
-    public static partial class Scenes
-    {
-        static void BuildMain() { }
-    }
-}
