@@ -7,22 +7,6 @@ using Xunit;
 // lock at (0, -0.5); (3, -0.5) is bare background.
 public class MainSceneTests
 {
-    // Chapters before finalChapter fully cleared and unlocked, its stages up to finalStage reached.
-    static Play Map(int finalChapter, int finalStage, params string[] more)
-    {
-        var p = new List<string> { "FirstStart\t1", "SkipTime\t5/30/2000 12:03:14 PM", "BgmVolume\t1", "EftVolume\t1",
-            "CurrentChapter\t" + finalChapter, "FinalChapter\t" + finalChapter, "FinalStage\t" + finalStage };
-        for (int c = 1; c <= finalChapter; c++)
-        {
-            p.Add("ChapterOn" + c + "\t1");
-            for (int s = 1; s <= (c < finalChapter ? 10 : finalStage); s++) p.Add("Chapter" + c + "St" + s + "\t1");
-        }
-        p.AddRange(more);
-        var play = new Play(p.ToArray());
-        play.Do("click StartButton", "wait 0.1");
-        return play;
-    }
-
     static Sprite Sprite(string name) { return Play.Find<SpriteRenderer>(name).sprite; }
     static GameObject Stage(int chapter, int stage)
     {
@@ -33,7 +17,7 @@ public class MainSceneTests
     [Fact]
     public void MapShowsTheSavedProgress()
     {
-        using var play = Map(2, 4, "Chapter1St5\t2");
+        using var play = Play.Map(2, 4, "Chapter1St5\t2");
         Assert.Equal("markerClear", Sprite("Marker1").name);
         Assert.Equal("markerPlayerPos", Sprite("Marker3").name);
         Assert.Equal("markerUnClear", Sprite("Marker5").name);
@@ -54,7 +38,7 @@ public class MainSceneTests
     [Fact]
     public void PageButtonsAndALongDragSlideTheMap()
     {
-        using var play = Map(2, 4);
+        using var play = Play.Map(2, 4);
         Assert.Contains("NextButton: not interactable", play.Do("click NextButton", "click NextButton"));
         play.Do("wait 1");
         Assert.Equal(-16.8f, MapX, 3);
@@ -67,7 +51,7 @@ public class MainSceneTests
     [Fact]
     public void ADragShorterThanHalfAUnitSnapsBack()
     {
-        using var play = Map(2, 4);
+        using var play = Play.Map(2, 4);
         play.Do("press 3 -0.5", "move 2.7 -0.5", "release 2.7 -0.5");
         Assert.NotEqual(-8.4f, MapX, 3);
         play.Do("wait 1");
@@ -78,7 +62,7 @@ public class MainSceneTests
     [Fact]
     public void TappingAReachedStageOpensTheGame()
     {
-        using var play = Map(1, 4);
+        using var play = Play.Map(1, 4);
         Assert.DoesNotContain("loadingClose", play.Do("tap 1.6 1", "wait 1"));
         Assert.Contains("[anim] LoadingR: loadingClose", play.Do("tap -1.6 -2"));
         Assert.Contains("[scene] Game", play.Do("wait 1"));
@@ -89,7 +73,7 @@ public class MainSceneTests
     [Fact]
     public void LocksFollowTheAdAndAFinishedAdUnlocksAndMovesOn()
     {
-        using var play = Map(2, 11, "CurrentChapter\t3");
+        using var play = Play.Map(2, 11, "CurrentChapter\t3");
         play.Do("ad notready", "wait 5");
         Assert.Equal("lockedSprite", Sprite("Lock3").name);
         Assert.False(Play.Find<BoxCollider>("Lock3").enabled);
@@ -106,7 +90,7 @@ public class MainSceneTests
     [Fact]
     public void UnlockingAfterAnUnfinishedChapterKeepsProgress()
     {
-        using var play = Map(2, 7, "CurrentChapter\t3");
+        using var play = Play.Map(2, 7, "CurrentChapter\t3");
         play.Do("tap 0 -0.5");
         Assert.Equal(1, PlayerPrefs.GetInt("ChapterOn3"));
         Assert.Equal(2, PlayerPrefs.GetInt("FinalChapter"));
@@ -118,7 +102,7 @@ public class MainSceneTests
     [InlineData(11, -3.2f, 1f, -1.6f, 2.6f, 7.5f)]
     public void AfterAClearThePlayerWalksToTheReachedStage(int stage, float x0, float y0, float x1, float y1, float seconds)
     {
-        using var play = Map(2, stage, "PlayerMoveOn\t1");
+        using var play = Play.Map(2, stage, "PlayerMoveOn\t1");
         var player = GameObject.Find("Player").transform;
         Assert.Equal(new Vector3(x0, y0, 0), player.position);
         play.Do("wait " + seconds);
@@ -130,7 +114,7 @@ public class MainSceneTests
     [Fact]
     public void SoundTogglesPausePopupAndBackKey()
     {
-        using var play = Map(1, 1);
+        using var play = Play.Map(1, 1);
         play.Do("click PauseButton", "click BgmOnButton", "click SoundOnButton");
         Assert.NotNull(GameObject.Find("BgmOffButton"));
         Assert.Equal(0, PlayerPrefs.GetInt("BgmVolume"));
