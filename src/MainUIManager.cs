@@ -242,6 +242,7 @@ public class MainUIManager : MonoBehaviour
                     }
                     else
                     {
+                        changePoint = new Vector3(0, 0, 0);
                         buttonSetting();
                         // A release anywhere else restores the normal button sprites.
                         rewardAds.btnReset();
