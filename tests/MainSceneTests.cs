@@ -60,6 +60,15 @@ public class MainSceneTests
     }
 
     [Fact]
+    public void ADragThatCouldNotPageIsForgottenOnRelease()
+    {
+        using var play = Play.Map(1, 2);
+        play.Do("press 0 -0.5", "move 3 -0.5", "release 3 -0.5", "wait 1", "click NextButton", "wait 1");
+        play.Do("tap 3.2 1", "wait 1");
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentChapter"));
+    }
+
+    [Fact]
     public void TappingAReachedStageOpensTheGame()
     {
         using var play = Play.Map(1, 4);
