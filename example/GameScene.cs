@@ -32,14 +32,6 @@ namespace Example
             return go;
         }
 
-        static loadingImgController Curtain()
-        {
-            var loading = Obj("Loading").AddComponent<loadingImgController>();
-            loading.loadingR = Anim(Obj("LoadingR", loading.transform));
-            loading.loadingL = Anim(Obj("LoadingL", loading.transform));
-            return loading;
-        }
-
         // The Game scene: a camera looking down on the board (screen X Y = board x z).
         static void BuildGame()
         {

@@ -94,10 +94,6 @@ namespace Example
             Anim(player.gameObject);
             Spr(player.gameObject, "mainPlayer");
 
-            var loading = Obj("Loading").AddComponent<loadingImgController>();
-            loading.loadingR = Anim(Obj("LoadingR", loading.transform));
-            loading.loadingL = Anim(Obj("LoadingL", loading.transform));
-
             var ads = Obj("UnityAds").AddComponent<UnityAds>();
             ads.lockBtn = locks;
 
@@ -115,7 +111,7 @@ namespace Example
             m.stagePointerRenderer = pointer.GetComponent<SpriteRenderer>();
             m.player = player;
             m.rewardAds = ads;
-            m.loadingObj = loading;
+            m.loadingObj = Curtain();
             Placeholders(m, S);
 
             // UI: the page buttons slide the map (nextMap / beforeMap, as the drag does); the

@@ -57,7 +57,6 @@ namespace Example
                     else if (arg == "failed") UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Failed;
                     else if (arg == "finished") UnityEngine.Advertisements.Advertisement.Result = UnityEngine.Advertisements.ShowResult.Finished;
                     break;
-                case "load": Host.LoadScene(arg); break; // DEVONLY
                 default: Host.Print("unknown command: " + a[0]); break;
             }
         }

@@ -66,6 +66,15 @@ namespace Example
                 if (f.FieldType == typeof(T) && f.GetValue(target) == null) f.SetValue(target, make(f.Name));
         }
 
+        // The loading curtain: two halves that close before a scene load and open after it.
+        static loadingImgController Curtain()
+        {
+            var loading = Obj("Loading").AddComponent<loadingImgController>();
+            loading.loadingR = Anim(Obj("LoadingR", loading.transform));
+            loading.loadingL = Anim(Obj("LoadingL", loading.transform));
+            return loading;
+        }
+
         static void Camera(float x, float y, float z, float rx)
         {
             var cam = Obj("Main Camera", null, x, y, z, "MainCamera");

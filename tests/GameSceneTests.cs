@@ -78,18 +78,18 @@ public class GameSceneTests
     public void FinishWithoutGhostOrOfAnotherColourFails()
     {
         using var play = Play.Game(1, 3);
-        play.Draw(0, 0, 0, 1, 0, 2, 1, 2, 2, 2, 3, 2, 3, 1);
+        play.Draw(0, 0, 0, -1, 1, -1, 2, -1);
         string said = play.Do("click StartButton", "wait 6");
         Assert.True(Manager.endGame);
         Assert.False(Manager.clear);
-        Assert.Equal(new Vector3(3.4f, 1.5f, 1), GameObject.Find("FailMark").transform.position);
+        Assert.Equal(new Vector3(2, 1.5f, -1.4f), GameObject.Find("FailMark").transform.position);
         Assert.True(Shown("FailPanel"));
         Assert.Contains("[anim] FailL: failAni", said);
         Assert.Contains("[anim] RestartButton: restartUpAni", said);
 
         play.Do("click RestartButton", "wait 1");
         Assert.False(Shown("FailMark"));
-        play.Draw(0, 0, 1, 0, 2, 0, 3, 0, 3, 1);
+        play.Draw(0, 0, 1, 0, 2, 0, 2, -1);
         play.Do("click StartButton", "wait 6");
         Assert.True(Manager.endGame);
         Assert.False(Manager.ghostList[0].bFinish);
