@@ -19,15 +19,6 @@ public class HintTutorialTests
     // Leaves the stage for the map and taps it again.
     static void Reload(Play play, string stageButton) { play.Do("click PauseButton", "click ExitButton", "wait 1.5", "tap " + stageButton, "wait 1.5"); }
 
-    // The stage opened from the map with its tutorial left as it opened.
-    static Play Open(int chapter, int stage)
-    {
-        var play = Play.Map(chapter, stage);
-        var at = Play.Find<MainUIManager>("MainManager").buttonSet[chapter - 1].GetComponent<ButtonManager>().Btn[stage - 1].transform.position;
-        play.Do(FormattableString.Invariant($"tap {at.x} {at.y}"), "wait 1.5");
-        return play;
-    }
-
     [Fact]
     public void FinishedAdGivesTheHintReplayedStepByStepBehindTheNoTouchPanel()
     {
@@ -91,7 +82,7 @@ public class HintTutorialTests
     [Fact]
     public void ListedStageLoopsItsOwnTutorialUntilClosedAndTheFingerShowsWhileAPathWaits()
     {
-        using var play = Open(1, 1);
+        using var play = Play.Stage(1, 1);
         Assert.Equal("ch1St1Tutorial", Host.Objects().Single(o => o.name.EndsWith("Tutorial")).name);
         var seen = Enumerable.Range(0, 60).Select(i =>
         {
@@ -113,7 +104,7 @@ public class HintTutorialTests
     [Fact]
     public void UnlistedStageKeepsTheTutorialClosed()
     {
-        using var play = Open(2, 1);
+        using var play = Play.Stage(2, 1);
         Assert.False(Shown("TutorialPopup"));
         play.Draw(0, 0, 1, 0);
         Assert.False(Shown("Finger"));

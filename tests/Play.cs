@@ -49,14 +49,20 @@ public sealed class Play : IDisposable
         return play;
     }
 
-    // The Game scene on a stage, opened from the map by a tap on the stage's button; its tutorial
-    // closed.
-    public static Play Game(int chapter, int stage, params string[] more)
+    // The Game scene on a stage, opened from the map by a tap on the stage's button.
+    public static Play Stage(int chapter, int stage, params string[] more)
     {
         var play = Map(chapter, stage, more);
         var button = Find<MainUIManager>("MainManager").buttonSet[chapter - 1].GetComponent<ButtonManager>().Btn[stage - 1];
         var at = button.transform.position;
         play.Do(FormattableString.Invariant($"tap {at.x} {at.y}"), "wait 1.5");
+        return play;
+    }
+
+    // The same, with the stage's tutorial closed.
+    public static Play Game(int chapter, int stage, params string[] more)
+    {
+        var play = Stage(chapter, stage, more);
         if (GameObject.Find("TutorialCloseButton") != null) play.Do("click TutorialCloseButton");
         return play;
     }
