@@ -26,7 +26,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return key == k && k != KeyCode.None; }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
