@@ -97,7 +97,7 @@ namespace Example
             Btn("SuccessNextButton", ui.successPopup.transform, ui.successNext);
             Btn("SuccessExitButton", ui.successPopup.transform, ui.successExit);
             Btn("SuccessRestartButton", ui.successPopup.transform, ui.successRestart);
-            Btn("SuccessCloseButton", ui.successPopup.transform, ui.successPopupOff);
+            Btn("SuccessCloseButton", ui.successPopup.transform, () => { ui.successPopupOff(); ui.restartGame(); });
 
             var ads = Obj("GameUnityAds").AddComponent<GameUnityAds>();
             ads.uiManager = ui;

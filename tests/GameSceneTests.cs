@@ -130,14 +130,20 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void CloseHidesTheSuccessPopupWithoutSaving()
+    public void ClosePutsTheStageBackWithoutSaving()
     {
         using var play = Play.Game(1, 1);
         play.Draw(0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 4, 1, 4, 2);
-        play.Do("click StartButton", "wait 8", "click SuccessCloseButton");
+        play.Do("click StartButton", "wait 8", "click SuccessCloseButton", "wait 1");
         Assert.False(Shown("SuccessPopup"));
         Assert.Equal(1, PlayerPrefs.GetInt("Chapter1St1"));
         Assert.Equal(1, PlayerPrefs.GetInt("FinalStage"));
+        Assert.True(Play.Find<UnityEngine.UI.Button>("PauseButton").interactable);
+        Assert.Equal(new Vector3(2, 1.5f, 0), Manager.ghostList[0].transform.position);
+        play.Draw(0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 4, 1, 4, 2);
+        play.Do("click StartButton", "wait 8");
+        Assert.True(Manager.clear);
+        Assert.True(Shown("SuccessPopup"));
     }
 
     [Theory]
