@@ -45,6 +45,16 @@ public class HintTutorialTests
     }
 
     [Fact]
+    public void StageOnTheDefaultLayoutHasAHintThatClearsIt()
+    {
+        using var play = Play.Game(7, 6);
+        play.Do("click HintButton", "click HintAdButton", "wait 1");
+        Assert.Equal(new (float, float)[] { (0, 0), (1, 0), (2, 0), (3, 0) }, Pieces());
+        play.Do("click StartButton", "wait 8");
+        Assert.True(Play.Find<GamePlayManager>("GameManager").clear);
+    }
+
+    [Fact]
     public void SkippedAdGivesNoHint()
     {
         using var play = Play.Game(2, 4);
