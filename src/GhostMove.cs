@@ -67,9 +67,9 @@ public class GhostMove : MonoBehaviour {
 	}
 	
 	void Update () {
-		// This re-enables the collider every frame while gameStart holds, so disabling it
-		// elsewhere lasts only while the game has not started.
-		if (gameManager.gameStart == true) {
+		// This re-enables the collider every frame while gameStart holds, except for a ghost
+		// sent to a finish, which stays out of reach once ghostFinish has disabled it.
+		if (gameManager.gameStart == true && finishObj == null) {
 			GetComponent<BoxCollider>().enabled = true;
 		}
 		switch (ghostStat) {

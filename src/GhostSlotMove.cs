@@ -48,10 +48,9 @@ public class GhostSlotMove : MonoBehaviour {
 
 		if (actionStart == true) {
 			actionStart = false;
-			if (pointerManager.pointerList.Count != 0) {
+			if (pointerManager.pointerList.Count > 1) {
 						// Starts at index 1: pointer 0 is taken as the starting point, so the
-						// first target is the next pointer. This needs at least two pointers, not
-						// just a non-empty list.
+						// first target is the next pointer; a lone start piece is no path.
 						pointerArrNum = 1;
 						// Targets are truncated to int, so paths are expected to lie on whole-unit
 						// grid points.

@@ -102,8 +102,9 @@ public class GhostStillObj : MonoBehaviour {
             StopCoroutine(coAnimation);
         }
 
-        // The pulse restarts from scale 2 and any running pulse is stopped first.
+        // The pulse restarts from scale 2, growing, and any running pulse is stopped first.
         this.gameObject.transform.localScale = new Vector3(2, 2, 2);
+        aniSpeed = 50;
 
         coAnimation =StartCoroutine(aniStart());
 

@@ -263,8 +263,8 @@ public class LineManager : MonoBehaviour {
     public void setHint()
     {
         List<PointerManager.LINESTAT> lineStatList = new List<PointerManager.LINESTAT>();
-        // Stays as this placeholder if no pointer has any recorded steps, and its playerPos is
-        // then written.
+        // Replaced below by the first pointer holding steps; if none holds any, nothing is
+        // written.
         PointerManager _pointerManager = new PointerManager();
         
         int chapterNum = PlayerPrefs.GetInt("CurrentChapter");
@@ -286,7 +286,7 @@ public class LineManager : MonoBehaviour {
             }
         }
 
-        if (lineStatList==null)
+        if (lineStatList.Count==0)
         {
             return;
         }
@@ -377,7 +377,7 @@ public class LineManager : MonoBehaviour {
         float posX = float.Parse(hintElem.GetAttribute(hintStr + "PlayerX"));
         float posZ = float.Parse(hintElem.GetAttribute(hintStr + "PlayerZ"));
 
-        if (hintElem.GetAttribute(hintStr+"Arr")==null)
+        if (hintElem.GetAttribute(hintStr+"Arr")=="")
         {
             return;
         }

@@ -84,11 +84,12 @@ public class MainUIManager : MonoBehaviour
         bPlayerMove = PlayerPrefs.GetInt("PlayerMoveOn");
 
         // After a clear the walk must run on the furthest-reached chapter and stage, not on the
-        // last one viewed.
+        // last one viewed; the chapter is saved too, as the settings below read it from there.
         if(bPlayerMove == 1)
         {
             currentChapter = PlayerPrefs.GetInt("FinalChapter");
             currentStage = PlayerPrefs.GetInt("FinalStage");
+            PlayerPrefs.SetInt("CurrentChapter", currentChapter);
         }
 
         loadingObj.open();
@@ -129,6 +130,7 @@ public class MainUIManager : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
+                hitObj = null;
                 RaycastHit hit;
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 Physics.Raycast(ray, out hit);

@@ -123,10 +123,10 @@ public class PlayerController : MonoBehaviour {
 		if (gameManager.gameStart && gameOn != true) {
 			gameOn = true;
 			lineManager.allObjectDragOff ();
-			if (pointerManager.pointerList.Count != 0) {
+			if (pointerManager.pointerList.Count > 1) {
 				pointerManager.pointerImageChange ();
-				// Index 0 is taken to be the start point, so movement aims at pointer 1 first.
-				// With only one pointer, pointerList[1] goes past the end of the list.
+				// Index 0 is taken to be the start point, so movement aims at pointer 1 first; a
+				// lone start piece is no path.
 				pointerArrNum = 1;
 				// Targets are cast to int, so pointers are taken to sit on whole-number grid
 				// coordinates.

@@ -189,11 +189,11 @@ public class PointerManager : MonoBehaviour {
 					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 				
 					hit = Physics.RaycastAll (ray);
-					// The first raycast hit decides the press position. With no hits, hit[0]
-					// throws. startPos is later set to (-10,0,-10) as a position no tile is
-					// expected to match, so the release check that compares start and end
+					// The first raycast hit decides the press position; a press that hits nothing
+					// gets (-10,0,-10). startPos is also set to that later, as a position no tile
+					// is expected to match, so the release check that compares start and end
 					// positions does not end the drag.
-					startPos = hit [0].transform.position;
+					startPos = hit.Length != 0 ? hit [0].transform.position : new Vector3 (-10, 0, -10);
 					int pointerOverlapNum = 0;
 					int pointerCount = 0;
 					bool bLastPointer = false;
@@ -363,13 +363,13 @@ public class PointerManager : MonoBehaviour {
 				} else {
 					RaycastHit hit;
 					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-					Physics.Raycast (ray, out hit);
+					if (Physics.Raycast (ray, out hit)) {
+						endPos = hit.transform.position;
+					}
 
-					endPos = hit.transform.position;
-
-					// A release off the board, or on the same tile as the press, ends the drag and
-					// dims the path.
-					if (hit.transform.tag != "Box" && hit.transform.tag != "Pointer") {
+					// A release off the board (no hit, or not a tile or piece), or on the same
+					// tile as the press, ends the drag and dims the path.
+					if (hit.transform == null || hit.transform.tag != "Box" && hit.transform.tag != "Pointer") {
 						dragOn = false;
 
 						unSelectColorChange();

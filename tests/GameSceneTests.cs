@@ -49,29 +49,44 @@ public class GameSceneTests
         Assert.Equal(3, Line("red").pointerList.Count);
         Assert.Equal(2, Line("black").pointerList.Count);
         Assert.Equal(1f, GameObject.Find("Dummy(Clone)").transform.position.x);
+        // A press on nothing does nothing; a release on nothing ends the drag.
+        Assert.DoesNotContain("[error]", play.Do("tap 10 10", "press 2 2", "move 3 2", "release 10 10", "move 2 2"));
+        Assert.Equal(4, Line("red").pointerList.Count);
+        Assert.False(Line("red").dragOn);
     }
 
     [Fact]
     public void DeliveredGhostClearsTheStage()
     {
-        using var play = Play.Game(1, 1);
-        play.Draw(0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 4, 1, 4, 2);
-        play.Do("click StartButton", "wait 0.5");
-        var pieces = Line("black").pointerList;
-        Assert.False(pieces[0].activeSelf);
-        Assert.Equal("black_dot_lineTex", pieces[1].GetComponent<SpriteRenderer>().sprite.name);
-        Assert.True(pieces[1].GetComponent<SpriteRenderer>().color.a < 1f);
-        var ghost = Manager.ghostList[0];
-        play.Do("wait 1");
-        Assert.Equal(GhostMove.GHOSTSTAT.FOLLOW, ghost.ghostStat);
-        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name == "GhostSlot(Clone)"));
-        string said = play.Do("wait 7");
-        Assert.True(Manager.clear);
-        Assert.True(ghost.bFinish);
-        Assert.Contains("[sound] eft_clearGame", said);
-        Assert.Contains("[anim] blackGhost: ending", said);
-        Assert.Equal("finishUpOpen", Sprite("blackFinish"));
-        Assert.True(Shown("SuccessPopup"));
+        using (var play = Play.Game(1, 1))
+        {
+            play.Draw(0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 4, 1, 4, 2);
+            play.Do("click StartButton", "wait 0.5");
+            var pieces = Line("black").pointerList;
+            Assert.False(pieces[0].activeSelf);
+            Assert.Equal("black_dot_lineTex", pieces[1].GetComponent<SpriteRenderer>().sprite.name);
+            Assert.True(pieces[1].GetComponent<SpriteRenderer>().color.a < 1f);
+            var ghost = Manager.ghostList[0];
+            play.Do("wait 1");
+            Assert.Equal(GhostMove.GHOSTSTAT.FOLLOW, ghost.ghostStat);
+            Assert.Equal(3, GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name == "GhostSlot(Clone)"));
+            string said = play.Do("wait 7");
+            Assert.True(Manager.clear);
+            Assert.True(ghost.bFinish);
+            Assert.Contains("[sound] eft_clearGame", said);
+            Assert.Contains("[anim] blackGhost: ending", said);
+            Assert.Equal("finishUpOpen", Sprite("blackFinish"));
+            Assert.True(Shown("SuccessPopup"));
+        }
+        // The road comes back past the spot where the delivered ghost walked out: it stays there.
+        using (var play = Play.Game(2, 8))
+        {
+            play.Draw(0, 0, 1, 0, 2, 0, 3, 0, 4, 0, 4, 1, 3, 1, 2, 1, 1, 1);
+            string said = play.Do("click StartButton", "wait 8");
+            Assert.True(Manager.clear);
+            Assert.Equal(2, said.Split("eft_getGhost").Length);
+            Assert.Equal(2f, Manager.ghostList[0].transform.position.x);
+        }
     }
 
     [Fact]
@@ -123,6 +138,11 @@ public class GameSceneTests
         Assert.Equal(new Vector3(0, 1.5f, 0), Line("black").player.transform.position);
         Assert.Single(Line("black").pointerList);
         Assert.True(Play.Find<TileInfo>("Tile 1 0").bRIGHT);
+        // Started with only the start pieces left, the round ends as a fail.
+        Assert.DoesNotContain("[error]", play.Do("click StartButton", "wait 1"));
+        Assert.True(Manager.endGame);
+        Assert.True(Shown("FailPanel"));
+        play.Do("click RestartButton", "wait 0.5");
         play.Draw(0, 0, 1, 0, 2, 0, 3, 0);
         play.Draw(0, 2, 1, 2, 2, 2, 3, 2);
         play.Do("click StartButton", "wait 8");

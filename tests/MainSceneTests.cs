@@ -73,6 +73,8 @@ public class MainSceneTests
     {
         using var play = Play.Map(1, 4);
         Assert.DoesNotContain("loadingClose", play.Do("tap 1.6 1", "wait 1"));
+        // A press that left the button, then a drag from beside it that ends on it, is no tap.
+        Assert.DoesNotContain("loadingClose", play.Do("press -1.6 -2", "release 3 -0.5", "press -1.6 -1.2", "move -0.6 -2", "release -0.6 -2", "wait 1"));
         Assert.Contains("[anim] LoadingR: loadingClose", play.Do("tap -1.6 -2"));
         Assert.Contains("[scene] Game", play.Do("wait 1"));
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentChapter"));
@@ -117,6 +119,16 @@ public class MainSceneTests
         play.Do("wait " + seconds);
         Assert.Equal(new Vector3(x1, y1, 0), player.position);
         Assert.Equal("Chapter2", player.parent.name);
+        Assert.Equal(0, PlayerPrefs.GetInt("PlayerMoveOn"));
+    }
+
+    [Fact]
+    public void AWalkPendingWhileAnotherChapterWasViewedRunsOnTheReachedOne()
+    {
+        using var play = Play.Map(2, 4, "CurrentChapter\t1", "PlayerMoveOn\t1");
+        play.Do("wait 5");
+        Assert.Equal(new Vector3(1.6f, -2, 0), GameObject.Find("Player").transform.position);
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentChapter"));
         Assert.Equal(0, PlayerPrefs.GetInt("PlayerMoveOn"));
     }
 
