@@ -371,7 +371,7 @@ public class LineManager : MonoBehaviour {
         int stageNum = PlayerPrefs.GetInt("CurrentStage");
         var hintStr = "Ch" + chapterNum + "St" + stageNum + "Hint";
         
-        XmlElement hintElem = (XmlElement)doc["hint"][hintStr];
+        XmlElement hintElem = doc["hint"][hintStr];
 
         // float.Parse follows the current culture, as does the ToString used when saving.
         float posX = float.Parse(hintElem.GetAttribute(hintStr + "PlayerX"));

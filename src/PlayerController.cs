@@ -67,7 +67,7 @@ public class PlayerController : MonoBehaviour {
 	void Start () {
 		gameManager = GameObject.Find("GameManager").GetComponent<GamePlayManager>();
 		lineManager = GameObject.Find("LineManager").GetComponent<LineManager>();
-		gameManager.playerList.Add(this as PlayerController);
+		gameManager.playerList.Add(this);
 		// Ghost arrays are sized from maxGhostNum. The Finish and GhostStiller checks also use
 		// maxGhostNum - 1 as the last slot.
 		ghostSlot = new GameObject[maxGhostNum];
@@ -291,7 +291,7 @@ public class PlayerController : MonoBehaviour {
 			ghostObj[i] = null;
 			// Slots form a chain: slot 0 follows the player and each later slot follows the one
 			// before it.
-			ghostSlot[i] = Instantiate (ghostSlotObj, transform.position, ghostSlotObj.transform.rotation) as GameObject;
+			ghostSlot[i] = Instantiate (ghostSlotObj, transform.position, ghostSlotObj.transform.rotation);
 			ghostSlot[i].GetComponent<GhostSlotMove> ().speed = speed;
 			ghostSlot[i].GetComponent<GhostSlotMove> ().pointerManager = pointerManager;
 			if (i == 0) {
@@ -362,7 +362,7 @@ public class PlayerController : MonoBehaviour {
 			// An empty first ghost slot means the chain is empty, so reaching a finish fails at
 			// once. The fail takes effect in changePointer when the current segment ends, not
 			// here.
-			if ((GameObject)ghostObj [0] == null) {
+			if (ghostObj [0] == null) {
 				//방향 뿔쪽으로..
 				if (col.transform.gameObject.GetComponent<FinishObj> ().direction == FinishObj.FINISHDIRECTION.DOWN) {
 					gameManager.failObjOn (col.transform.position + new Vector3 (0, 0, -0.4f));
@@ -380,7 +380,7 @@ public class PlayerController : MonoBehaviour {
 				// the finish colour, and it must also match playerColor.
 				for (int i = 1; i < maxGhostNum; i++) {
 					//1,2번째 유령이 있는 경우	
-					if ((GameObject)ghostObj [i] != null) {
+					if (ghostObj [i] != null) {
 						//마지막 유령 슬롯에 속해있는 유령인 경우
 						if (i == maxGhostNum - 1) {
 							//마지막에 맞는 슬롯에 유령이 있는 경우.
@@ -434,12 +434,12 @@ public class PlayerController : MonoBehaviour {
 		else if (col.tag == "GhostStiller") {
 			if (col.GetComponent<GhostStillObj> ().bStillOn) {
 				// With no ghosts in the chain, a still-slot does nothing and stays active.
-				if ((GameObject)ghostObj [0] == null) {
+				if (ghostObj [0] == null) {
 					return;
 				} else {
 					for (int i = 1; i < maxGhostNum; i++) {
 						//1,2번째 유령이 있는 경우	
-						if ((GameObject)ghostObj [i] != null) {
+						if (ghostObj [i] != null) {
 							//마지막 유령 슬롯에 속해있는 유령인 경우
 							if (i == maxGhostNum - 1) {
 								//마지막에 맞는 슬롯에 유령이 있는 경우.

@@ -164,7 +164,7 @@ public class PointerManager : MonoBehaviour {
 		gameManager = GameObject.Find ("GameManager").GetComponent<GamePlayManager> ();
 		uiManager = GameObject.Find ("GameUI").GetComponent<GameUIManager> ();
 		// The prefab field is replaced by its own instance, so later code moves the one clone.
-		dragAreaObj = (GameObject)Instantiate (dragAreaObj);
+		dragAreaObj = Instantiate (dragAreaObj);
 		dragAreaObj.SetActive(false);
 		// Placeholder position until the player is found; the drag-start check compares against
 		// it.
@@ -235,7 +235,7 @@ public class PointerManager : MonoBehaviour {
 										tileList.Add (recentTile); // 포인터리스트의 0번째 타일 추가
 										recentPos = box.position; // 타일 위치 받아옴
 										if (box.gameObject.GetComponent<TileInfo> ().bRoad == true) {
-											recentPointer = Instantiate (pointerObj, box.position + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, box.position + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 											// The start piece has no sprite until the first step
 											// sets its direction, so a single tap leaves nothing
 											// visible.
@@ -430,7 +430,7 @@ public class PointerManager : MonoBehaviour {
 												recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 											}
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.RIGHT;
@@ -440,7 +440,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.rotation = Quaternion.Euler (90, 180, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.RIGHT;
@@ -456,7 +456,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.RIGHT;
@@ -487,7 +487,7 @@ public class PointerManager : MonoBehaviour {
 												recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 											}
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer);
 											linestat = LINESTAT.LEFT;
@@ -498,7 +498,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.LEFT;
@@ -508,7 +508,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.rotation = Quaternion.Euler (90, 0, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.LEFT;
@@ -540,7 +540,7 @@ public class PointerManager : MonoBehaviour {
 												recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 											}
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer);
@@ -551,7 +551,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.rotation = Quaternion.Euler (90, 90, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.UP;
@@ -562,7 +562,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.UP;
@@ -594,7 +594,7 @@ public class PointerManager : MonoBehaviour {
 												recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 											}
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer);
 											linestat = LINESTAT.DOWN;
@@ -605,7 +605,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer);
 											linestat = LINESTAT.DOWN;
@@ -615,7 +615,7 @@ public class PointerManager : MonoBehaviour {
 											recentPointer.transform.rotation = Quaternion.Euler (90, 270, 0);
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 											
-											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+											recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0));
 											recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 											pointerList.Add (recentPointer); // 경로를 담은 어레이
 											linestat = LINESTAT.DOWN;
@@ -834,7 +834,7 @@ public class PointerManager : MonoBehaviour {
 						dot_pointerTex = red_dot_pointerTex;
 						dot_startTex = red_dot_startTex;
 
-						dummyObj = (GameObject)Instantiate (dummyObj);
+						dummyObj = Instantiate (dummyObj);
 						dummyScript = dummyObj.GetComponent<DummyScript> ();
 						dummyScript.imageSetting(1);
 						dummyScript.pointerManager = this;
@@ -850,7 +850,7 @@ public class PointerManager : MonoBehaviour {
 						dot_pointerTex = blue_dot_pointerTex;
 						dot_startTex = blue_dot_startTex;
 
-						dummyObj = (GameObject)Instantiate (dummyObj);
+						dummyObj = Instantiate (dummyObj);
 						dummyScript = dummyObj.GetComponent<DummyScript> ();
 						dummyScript.imageSetting(2);
 						dummyScript.pointerManager = this;
@@ -866,7 +866,7 @@ public class PointerManager : MonoBehaviour {
 						dot_pointerTex = black_dot_pointerTex;
 						dot_startTex = black_dot_startTex;
 
-						dummyObj = (GameObject)Instantiate (dummyObj);
+						dummyObj = Instantiate (dummyObj);
 						dummyScript = dummyObj.GetComponent<DummyScript> ();
 						dummyScript.imageSetting(0);
 						dummyScript.pointerManager = this;
@@ -882,7 +882,7 @@ public class PointerManager : MonoBehaviour {
 						dot_pointerTex = purple_dot_pointerTex;
 						dot_startTex = purple_dot_startTex;
 
-						dummyObj = (GameObject)Instantiate (dummyObj);
+						dummyObj = Instantiate (dummyObj);
 						dummyScript = dummyObj.GetComponent<DummyScript> ();
 						dummyScript.imageSetting(3);
 						dummyScript.pointerManager = this;
@@ -990,7 +990,7 @@ public class PointerManager : MonoBehaviour {
 				tileList.Add (recentTile); // 포인터리스트의 0번째 타일 추가
 				recentPos = box.position; // 타일 위치 받아옴
 
-				recentPointer = Instantiate (pointerObj, box.position + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+				recentPointer = Instantiate (pointerObj, box.position + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 				recentPointer.GetComponent<SpriteRenderer> ().sprite = null; // start 타일 초기화
 				pointerList.Add (recentPointer);
 				linestat = LINESTAT.START; // 상태값
@@ -1018,7 +1018,7 @@ public class PointerManager : MonoBehaviour {
 						recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 					}
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.RIGHT;
@@ -1028,7 +1028,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.rotation = Quaternion.Euler (90, 180, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.RIGHT;
@@ -1039,7 +1039,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, -90, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.RIGHT;
@@ -1069,7 +1069,7 @@ public class PointerManager : MonoBehaviour {
 						recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 					}
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer);
 					linestat = LINESTAT.LEFT;
@@ -1080,7 +1080,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.LEFT;
@@ -1090,7 +1090,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.rotation = Quaternion.Euler (90, 0, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 90, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.LEFT;
@@ -1120,7 +1120,7 @@ public class PointerManager : MonoBehaviour {
 						recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 					}
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer);
 					linestat = LINESTAT.UP;
@@ -1130,7 +1130,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.rotation = Quaternion.Euler (90, 90, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.UP;
@@ -1141,7 +1141,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 180, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.UP;
@@ -1171,7 +1171,7 @@ public class PointerManager : MonoBehaviour {
 						recentPointer.GetComponent<SpriteRenderer> ().sprite = lineTex;
 					}
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer);
 					linestat = LINESTAT.DOWN;
@@ -1182,7 +1182,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.localScale = new Vector3 (-2, 2, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer);
 					linestat = LINESTAT.DOWN;
@@ -1192,7 +1192,7 @@ public class PointerManager : MonoBehaviour {
 					recentPointer.transform.rotation = Quaternion.Euler (90, 270, 0);
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = turnTex;
 					
-					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0)) as GameObject;
+					recentPointer = Instantiate (pointerObj, recentPos + new Vector3 (0, 1, 0), Quaternion.Euler (90, 0, 0));
 					recentPointer.GetComponent<SpriteRenderer> ().sprite = pointerTex;
 					pointerList.Add (recentPointer); // 경로를 담은 어레이
 					linestat = LINESTAT.DOWN;
