@@ -435,7 +435,7 @@ public class GameUIManager : MonoBehaviour {
 
             return;
         }
-        else if(finChapter == curChapter && finStage == curStage && finStage == 10 && PlayerPrefs.GetInt("ChapterOn" + (finChapter+1)) == 0)
+        else if(finChapter == curChapter && finStage == curStage && finStage == maxStage && PlayerPrefs.GetInt("ChapterOn" + (finChapter+1)) == 0)
         {
             PlayerPrefs.SetInt("PlayerMoveOn", 1);
             PlayerPrefs.SetInt("CurrentStage", curStage + 1);
@@ -447,7 +447,7 @@ public class GameUIManager : MonoBehaviour {
             PlayerPrefs.SetInt("Chapter" + (PlayerPrefs.GetInt("CurrentChapter")) + "St" + (PlayerPrefs.GetInt("CurrentStage")), 1);
             StartCoroutine(exitLoadingImgOn());
         }
-        else if(curStage == 10 && PlayerPrefs.GetInt("ChapterOn" + (curChapter+1)) == 0)
+        else if(curStage == maxStage && PlayerPrefs.GetInt("ChapterOn" + (curChapter+1)) == 0)
         {
             PlayerPrefs.SetInt("Chapter" + (PlayerPrefs.GetInt("CurrentChapter")) + "St" + (PlayerPrefs.GetInt("CurrentStage")), 1);
             StartCoroutine(exitLoadingImgOn());
@@ -508,7 +508,7 @@ public class GameUIManager : MonoBehaviour {
             if (finStage == curStage)
             {
                 PlayerPrefs.SetInt("PlayerMoveOn", 1);
-                if(curStage != 10)
+                if(curStage != maxStage)
                 {
                     PlayerPrefs.SetInt("FinalStage", finStage + 1);
                 }
@@ -559,7 +559,7 @@ public class GameUIManager : MonoBehaviour {
             if (finStage == curStage)
             {
                 PlayerPrefs.SetInt("PlayerMoveOn", 1);
-                if(curStage != 10)
+                if(curStage != maxStage)
                 {
                     PlayerPrefs.SetInt("CurrentStage", curStage + 1);
                     PlayerPrefs.SetInt("FinalStage", finStage + 1);
@@ -581,7 +581,7 @@ public class GameUIManager : MonoBehaviour {
         }
         else
         {
-            if(curStage != 10)
+            if(curStage != maxStage)
             {
                 PlayerPrefs.SetInt("CurrentStage", curStage + 1);
             }

@@ -103,7 +103,7 @@ public class GhostStillObj : MonoBehaviour {
         }
 
         // The pulse restarts from scale 2, growing, and any running pulse is stopped first.
-        this.gameObject.transform.localScale = new Vector3(2, 2, 2);
+        this.gameObject.transform.localScale = new Vector3(minSize, minSize, minSize);
         aniSpeed = 50;
 
         coAnimation =StartCoroutine(aniStart());
@@ -163,7 +163,7 @@ public class GhostStillObj : MonoBehaviour {
         }
         else if(this.gameObject.transform.localScale.x <minSize)
         {
-            this.gameObject.transform.localScale = new Vector3(2, 2, 2);
+            this.gameObject.transform.localScale = new Vector3(minSize, minSize, minSize);
             aniSpeed =50;
             yield break;
         }
