@@ -319,15 +319,14 @@ public class LineManager : MonoBehaviour {
 
         // Writes under Application.dataPath, the project folder in the editor, while Awake reads
         // through Resources.
-        var xmlFileName = string.Format(Application.dataPath + "/Resources/Xml/hint.xml");
+        var xmlFileName = Application.dataPath + "/Resources/Xml/hint.xml";
 
         XmlNode selectedNode = doc.SelectSingleNode("hint/" + hintStr);
 
         // Removes the old element first so each stage keeps only one hint element.
         if(selectedNode!=null)
         {
-            var parentNode = selectedNode.ParentNode;
-            parentNode.RemoveChild(selectedNode);
+            selectedNode.ParentNode.RemoveChild(selectedNode);
         }
 
         XmlElement newElem = doc.CreateElement(hintStr);

@@ -162,7 +162,7 @@ public class MainUIManager : MonoBehaviour
                         hitObj = hit.transform.gameObject;
                         hitObj.GetComponent<SpriteRenderer>().sprite = unlockSprite;
                     }
-                    else if (hit.transform.tag == "BackGround" && bPlayerMove == 0 && mapController.GetComponent<MapPositionsetting>().moveOn == false)
+                    else if (hit.transform.tag == "BackGround" && bPlayerMove == 0 && mapController.moveOn == false)
                     {
                         touchPoint = Input.mousePosition;
                         touchPoint.z = 0.0f;
@@ -170,7 +170,7 @@ public class MainUIManager : MonoBehaviour
 
                         // Snaps the map to its settled position, so the drag offset is measured
                         // from a fixed base.
-                        this.mapController.transform.position = this.mapController.GetComponent<MapPositionsetting>().newPos;
+                        this.mapController.transform.position = this.mapController.newPos;
 
                         dragOn = true;
                     }
@@ -187,7 +187,7 @@ public class MainUIManager : MonoBehaviour
                 // past an end, the drag stops.
                 if (this.mapController.transform.position.x <= 0.0f && this.mapController.transform.position.x >= -92.4f)
                 {
-                    this.mapController.transform.position = this.mapController.GetComponent<MapPositionsetting>().newPos + new Vector3(changePoint.x, 0, 0);
+                    this.mapController.transform.position = this.mapController.newPos + new Vector3(changePoint.x, 0, 0);
                 }
                 else
                 {
@@ -226,7 +226,7 @@ public class MainUIManager : MonoBehaviour
                     // anything shorter snaps it back to the current chapter.
                     if (changePoint.x > 0.5f && currentChapter != 1)
                     {
-                        this.mapController.GetComponent<MapPositionsetting>().moveOn = false;
+                        this.mapController.moveOn = false;
                         this.beforeMap();
 
                         changePoint = new Vector3(0, 0, 0);
@@ -235,7 +235,7 @@ public class MainUIManager : MonoBehaviour
                     }
                     else if (changePoint.x < -0.5f && currentChapter != this.maxChapter)
                     {
-                        this.mapController.GetComponent<MapPositionsetting>().moveOn = false;
+                        this.mapController.moveOn = false;
                         this.nextMap();
 
                         changePoint = new Vector3(0, 0, 0);
@@ -266,7 +266,7 @@ public class MainUIManager : MonoBehaviour
 
         // The pointer is hidden while the map is dragged or sliding, since it is not parented to
         // the map.
-        if (dragOn == false && this.mapController.GetComponent<MapPositionsetting>().moveOn == false)
+        if (dragOn == false && this.mapController.moveOn == false)
         {
             stagePointerRenderer.enabled = true;
         }
