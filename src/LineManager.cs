@@ -206,16 +206,16 @@ public class LineManager : MonoBehaviour {
     //더미 다시 원래 위치로 복귀
     public void dummyActiveFalse()
     {
-        int a = 0;
+        int readyCount = 0;
         for(int i=0;i<pointerManagerList.Count;i++)
         {
             if(pointerManagerList[i].pointerReady)
             {
-                a++;
+                readyCount++;
             }
         }
 
-        if(a==0)
+        if(readyCount==0)
         {
             for(int i=0;i<pointerManagerList.Count;i++)
             {
@@ -230,8 +230,8 @@ public class LineManager : MonoBehaviour {
     /// </summary>
     public PointerManager twoPointerSelected(RaycastHit[] hits)
     {
-        int a = 0;
-        PointerManager b=null;
+        int hitCount = 0;
+        PointerManager hitManager=null;
         for (int i = 0; i < pointerManagerList.Count; i++)
         {
             for(int j=0;j<hits.Length;j++)
@@ -244,17 +244,17 @@ public class LineManager : MonoBehaviour {
                         // of a path is ignored.
                         if(hits[j].transform.gameObject== pointerManagerList[i].pointerList[k] && k== pointerManagerList[i].pointerList.Count-1)
                         {
-                            a++;
-                            b = pointerManagerList[i];
+                            hitCount++;
+                            hitManager = pointerManagerList[i];
                         }
                     }
                     
                 }
             }
         }
-        if(a==1)
+        if(hitCount==1)
         {
-            return b;
+            return hitManager;
         }
         return null;
     }
